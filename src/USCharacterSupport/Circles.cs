@@ -1,0 +1,17 @@
+namespace USCharacterSupport
+{
+	public enum Circles
+	{
+		Mortalis,
+		Night,
+		Power,
+		Wild
+	}
+
+	public enum FactionStatuses
+	{
+		Rising,
+		Stagnant,
+		Decaying
+	}
+}
