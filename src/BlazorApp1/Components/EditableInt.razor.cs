@@ -60,7 +60,7 @@ namespace BlazorApp1.Components
 
             builder.OpenElement(8, "div");
             builder.AddAttribute(9, "class", "d-flex gap-1");
-            builder.AddAttribute(10, "style", !IsEditing ? "height: 0; width:0; outline:none;" : "");
+            builder.AddAttribute(10, "style", !IsEditing ? "height: 0; width:0; outline:none; overflow:hidden;" : "");
             builder.AddEventStopPropagationAttribute(11, "onclick", true);
             builder.AddAttribute(12, "b-oy5ham1cle");
 

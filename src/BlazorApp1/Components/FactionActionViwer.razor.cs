@@ -51,7 +51,7 @@ namespace BlazorApp1.Components
                     {
                         builder.OpenElement(7, "div");
                         builder.AddAttribute(8, "class", "ClicableFaction DeepBlueMiddle");
-                        builder.AddAttribute(9, "style", faction.Status == FactionStatuses.Ruling ? "opacity: 0.5;" : "");
+                        builder.AddAttribute(9, "style", faction.Status == FactionStatuses.Stagnant ? "opacity: 0.5;" : "");
                         builder.AddAttribute(10, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => FactionClicked(faction)));
                         builder.AddAttribute(11, "b-n03590q4p1");
                         builder.AddContent(12, faction.Name);
@@ -136,7 +136,7 @@ namespace BlazorApp1.Components
         MarkupString GenerateImage(Faction fac)
         {
             string name = "";
-            if (fac.Status == FactionStatuses.Uprising) { name = "CircleIcon_Down.png"; } else if (fac.Status == FactionStatuses.Ruling) { name = "CircleIcon_equal.png"; } else { name = "CircleIcon_Up.png"; }
+            if (fac.Status == FactionStatuses.Decaying) { name = "CircleIcon_Down.png"; } else if (fac.Status == FactionStatuses.Stagnant) { name = "CircleIcon_equal.png"; } else { name = "CircleIcon_Up.png"; }
 
             return (MarkupString)("<img src=\"imgs/US/" + name + "\">");
         }
