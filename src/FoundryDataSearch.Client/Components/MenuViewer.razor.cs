@@ -130,6 +130,24 @@ namespace BlazorApp1.Components
             builder.CloseElement();
 
             builder.CloseElement();
+
+            builder.OpenElement(67, "div");
+            builder.AddAttribute(68, "class", "MenuBigButton");
+            builder.AddAttribute(69, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => { ShowFactionTurn.InvokeAsync(); }));
+            builder.AddAttribute(70, CssScope);
+            builder.AddContent(71, "Turno de facciones");
+            builder.CloseElement();
+
+            builder.OpenElement(72, "div");
+            builder.AddAttribute(73, "class", "MenuBigButton");
+            builder.AddAttribute(74, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, DownloadAllPlayers));
+            builder.AddAttribute(75, CssScope);
+            builder.AddContent(76, "Descargar todo");
+            builder.CloseElement();
+
+            builder.OpenComponent<Microsoft.AspNetCore.Components.Forms.InputFile>(77);
+            builder.AddAttribute(78, "OnChange", EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Forms.InputFileChangeEventArgs>(this, LoadDataPack));
+            builder.CloseComponent();
             builder.CloseElement();
         }
 
