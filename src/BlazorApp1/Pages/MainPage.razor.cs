@@ -13,7 +13,9 @@ namespace BlazorApp1.Pages
 		enum Sheets
 		{
 			Faction,
-			Character
+			Character,
+			Rumours,
+			FactionTurn
 		}
 
 		Sheets CurrentSheet = Sheets.Faction;
@@ -32,22 +34,35 @@ namespace BlazorApp1.Pages
 			builder.AddAttribute(4, "CharacterSelected", EventCallback.Factory.Create<Character>(this, CharacterSelected));
 			builder.AddAttribute(5, "FactionSelected", EventCallback.Factory.Create<Faction>(this, FactionSelected));
 			builder.AddAttribute(6, "ForceUpdate", EventCallback.Factory.Create(this, ForceUpdate));
+			builder.AddAttribute(7, "ShowRumours", EventCallback.Factory.Create(this, () => CurrentSheet = Sheets.Rumours));
+			builder.AddAttribute(8, "ShowFactionTurn", EventCallback.Factory.Create(this, () => CurrentSheet = Sheets.FactionTurn));
 			builder.CloseComponent();
 
-			builder.OpenElement(7, "div");
-			builder.AddAttribute(8, "class", "flex-grow-1");
-			if (CurrentSheet == Sheets.Character)
+			builder.OpenElement(9, "div");
+			builder.AddAttribute(10, "class", "flex-grow-1");
+			if (CurrentSheet == Sheets.Rumours)
 			{
-				builder.OpenComponent<CharacterViewer>(9);
-				builder.AddAttribute(10, "Character", DB.CurrentCharacter);
-				builder.AddAttribute(11, "ForceUpdate", EventCallback.Factory.Create(this, ForceUpdate));
+				builder.OpenComponent<RumorViewer>(11);
+				builder.CloseComponent();
+			}
+			else if (CurrentSheet == Sheets.FactionTurn)
+			{
+				builder.OpenComponent<FactionTurnViewer>(12);
+				builder.AddAttribute(13, "ForceUpdate", EventCallback.Factory.Create(this, ForceUpdate));
+				builder.CloseComponent();
+			}
+			else if (CurrentSheet == Sheets.Character)
+			{
+				builder.OpenComponent<CharacterViewer>(14);
+				builder.AddAttribute(15, "Character", DB.CurrentCharacter);
+				builder.AddAttribute(16, "ForceUpdate", EventCallback.Factory.Create(this, ForceUpdate));
 				builder.CloseComponent();
 			}
 			else
 			{
-				builder.OpenComponent<FactionViewer>(12);
-				builder.AddAttribute(13, "Faction", DB.CurrentFaction);
-				builder.AddAttribute(14, "ForceUpdate", EventCallback.Factory.Create(this, ForceUpdate));
+				builder.OpenComponent<FactionViewer>(17);
+				builder.AddAttribute(18, "Faction", DB.CurrentFaction);
+				builder.AddAttribute(19, "ForceUpdate", EventCallback.Factory.Create(this, ForceUpdate));
 				builder.CloseComponent();
 			}
 			builder.CloseElement();
