@@ -27,7 +27,7 @@ namespace BlazorApp1.Pages
 		{
 			builder.OpenElement(0, "div");
 			builder.AddAttribute(1, "class", "d-flex");
-			builder.AddAttribute(2, "style", "display:flex; gap:30px;");
+			builder.AddAttribute(2, "style", "gap:30px;");
 
 			builder.OpenComponent<MenuViewer>(3);
 			builder.SetKey(MenuVersion);
