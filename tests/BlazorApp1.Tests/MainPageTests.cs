@@ -128,7 +128,7 @@ namespace BlazorApp1.Tests
 		}
 
 		[Fact]
-		public void DeletingACharacterShowsAnotherOfItsFaction()
+		public void DeletingACharacterShowsAnotherOfItsFactionAndSavesTheDeletion()
 		{
 			Faction faction = AddFaction("Los Vigilantes", Circles.Mortalis);
 			AddCharacter("Ana", faction);
@@ -141,6 +141,14 @@ namespace BlazorApp1.Tests
 			Assert.Equal("Bruno", DB.AllCharacters.Single().Name);
 			Assert.Equal("Bruno", page.Find(".MenuCharacterItem").TextContent);
 			Assert.Contains("Bruno", page.Find(".MainTittle").TextContent);
+
+			page.Find(".DeleteCharacterButton").Click();
+
+			Assert.Empty(page.FindAll(".MenuCharacterItem"));
+			Assert.Null(DB.CurrentCharacter);
+			Assert.Same(faction, DB.CurrentFaction);
+			Assert.Contains("Los Vigilantes", page.Find(".MainTittle").TextContent);
+			Assert.Empty(JsonSerializer.Deserialize<FullDataPack>(LastSavedJson()).Characters);
 		}
 	}
 }

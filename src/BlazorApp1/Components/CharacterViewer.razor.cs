@@ -114,12 +114,12 @@ namespace BlazorApp1.Components
 				//if not found in the current faction, look if there is someone else in that circle
 				newSelectedCharacter = DB.AllCharacters.Find(x => x.Circle == ch.Circle);
 				if (newSelectedCharacter == null)
-					newSelectedCharacter = DB.AllCharacters[0];
+					newSelectedCharacter = DB.AllCharacters.FirstOrDefault();
 			}
-			DB.CurrentCircle = newSelectedCharacter.Circle;
-			DB.CurrentFaction = DB.GetFaction(newSelectedCharacter.FactionID);
+			DB.CurrentCircle = (newSelectedCharacter ?? ch).Circle;
+			DB.CurrentFaction = DB.GetFaction((newSelectedCharacter ?? ch).FactionID);
 			DB.CurrentCharacter = newSelectedCharacter;
-			await ForceUpdate.InvokeAsync();
+			await ForceUpdateAction();
 		}
 
 		protected override void BuildRenderTree(RenderTreeBuilder builder)

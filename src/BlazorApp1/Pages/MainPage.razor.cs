@@ -51,7 +51,7 @@ namespace BlazorApp1.Pages
 				builder.AddAttribute(13, "ForceUpdate", EventCallback.Factory.Create(this, ForceUpdate));
 				builder.CloseComponent();
 			}
-			else if (CurrentSheet == Sheets.Character)
+			else if (CurrentSheet == Sheets.Character && DB.CurrentCharacter != null)
 			{
 				builder.OpenComponent<CharacterViewer>(14);
 				builder.AddAttribute(15, "Character", DB.CurrentCharacter);
