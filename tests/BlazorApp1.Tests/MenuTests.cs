@@ -19,6 +19,7 @@ namespace BlazorApp1.Tests
 			AddCharacter("Drácula", vampiros).IsNPC = true;
 			DB.AllDebts.Add(new Debt(DB) { Amount = 2, PayingID = ana.ID, ReceivingID = bruno.ID });
 			DB.Rumors.Add(new Rumor { Text = "El alcalde es un vampiro" });
+			DB.FactionActions.Add(new FactionAction());
 			var page = Render<MainPage>();
 
 			page.FindAll(".MenuBigButton").Single(x => x.TextContent == "Descargar todo").Click();
@@ -37,6 +38,7 @@ namespace BlazorApp1.Tests
 			Assert.Equal(new[] { "Ana", "Bruno" }, page.FindAll(".MenuCharacterItem").Select(x => x.TextContent));
 			Assert.Equal(("Ana", "Bruno", 2), (DB.AllDebts.Single().Paying.Name, DB.AllDebts.Single().Receiving.Name, DB.AllDebts.Single().Amount));
 			Assert.Equal("El alcalde es un vampiro", DB.Rumors.Single().Text);
+			Assert.Single(DB.FactionActions);
 			page.FindAll(".MenuTopRowItem").Single(x => x.TextContent == "N").Click();
 			page.Find(".MenuCharacterItem").Click();
 			Assert.Contains("Objetivo Final", page.Markup);

@@ -262,6 +262,7 @@ namespace BlazorApp1.Components
             {
                 DB.Rumors.Add(r);
             }
+            DB.FactionActions.Clear();
             foreach(FactionAction fa in fdp.FactionActions)
             {
                 DB.FactionActions.Add(fa);
