@@ -38,6 +38,7 @@ namespace USCharacterSupport
 		public Task StoreCharacter(Character character) { return Save(); }
 		public Task StoreDebt(Debt debt) { return Save(); }
 		public Task DeleteDebt(Debt debt) { return Save(); }
+		public Task StoreRumor(Rumor rumor) { return Save(); }
 
 		private async Task Save()
 		{

@@ -18,6 +18,7 @@ namespace USCharacterSupport
 		Task StoreCharacter(Character character);
 		Task StoreDebt(Debt debt);
 		Task DeleteDebt(Debt debt);
+		Task StoreRumor(Rumor rumor);
 
 		void FixRellationships();
 	}

@@ -57,6 +57,7 @@ namespace BlazorApp1.Tests
 
 			Assert.Equal(new[] { "", "El alcalde es un vampiro" }, DB.Rumors.Select(x => x.Text));
 			Assert.Contains("El alcalde es un vampiro", page.FindAll(".EntryBody span")[1].TextContent);
+			Assert.Equal(new[] { "", "El alcalde es un vampiro" }, System.Text.Json.JsonSerializer.Deserialize<FullDataPack>(LastSavedJson()).Rumors.Select(x => x.Text));
 		}
 
 		[Fact]

@@ -21,7 +21,7 @@ namespace BlazorApp1.Components
 				builder.AddAttribute(4, "class", "Entry EntryBody");
 				builder.OpenComponent<EditableTextArea>(5);
 				builder.AddAttribute(6, "BindingValue", rumor.Text);
-				builder.AddAttribute(7, "BindingValueChanged", EventCallback.Factory.Create<string>(this, (string value) => { rumor.Text = value; }));
+				builder.AddAttribute(7, "BindingValueChanged", EventCallback.Factory.Create<string>(this, async (string value) => { rumor.Text = value; await DB.StoreRumor(rumor); }));
 				builder.CloseComponent();
 				builder.CloseElement();
 			}
@@ -34,9 +34,10 @@ namespace BlazorApp1.Components
 			builder.CloseElement();
 		}
 
-		private void AddRumor()
+		private async Task AddRumor()
 		{
 			DB.Rumors.Add(new Rumor());
+			await DB.StoreRumor(DB.Rumors.Last());
 		}
 	}
 }
