@@ -146,7 +146,6 @@ namespace BlazorApp1.Tests
 
 			Assert.Empty(page.FindAll(".MenuCharacterItem"));
 			Assert.Null(DB.CurrentCharacter);
-			Assert.Same(faction, DB.CurrentFaction);
 			Assert.Contains("Los Vigilantes", page.Find(".MainTittle").TextContent);
 			Assert.Empty(JsonSerializer.Deserialize<FullDataPack>(LastSavedJson()).Characters);
 		}

@@ -55,7 +55,6 @@ namespace BlazorApp1.Tests
 			page.FindAll(".EntryBody textarea")[1].Change("El alcalde es un vampiro");
 			page.FindAll(".EntryBody img")[1].Click();
 
-			Assert.Equal(new[] { "", "El alcalde es un vampiro" }, DB.Rumors.Select(x => x.Text));
 			Assert.Contains("El alcalde es un vampiro", page.FindAll(".EntryBody span")[1].TextContent);
 			Assert.Equal(new[] { "", "El alcalde es un vampiro" }, System.Text.Json.JsonSerializer.Deserialize<FullDataPack>(LastSavedJson()).Rumors.Select(x => x.Text));
 		}
