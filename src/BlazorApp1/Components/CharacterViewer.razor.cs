@@ -127,7 +127,7 @@ namespace BlazorApp1.Components
 			if (Character == null)
 				return;
 			builder.OpenComponent<EditForm>(0);
-			builder.AddAttribute(1, "Model", (object)Character);
+			builder.AddAttribute(1, "Model", Character);
 			builder.AddAttribute(2, "ChildContent", (RenderFragment<EditContext>)(context => BuildSheet));
 			builder.CloseComponent();
 		}
@@ -204,7 +204,7 @@ namespace BlazorApp1.Components
 			builder.AddAttribute(39, "style", "cursor: pointer;");
 			builder.OpenElement(40, "div");
 			builder.AddAttribute(41, "class", "EntryTitle");
-			builder.AddAttribute(42, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, new Action(ToogleMasterSeeds)));
+			builder.AddAttribute(42, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, ToogleMasterSeeds));
 			builder.AddContent(43, "Notas para el master");
 			if (ShowMasterSeeds)
 			{
@@ -274,7 +274,7 @@ namespace BlazorApp1.Components
 		{
 			builder.OpenRegion(sequence);
 			builder.OpenComponent<TEditor>(0);
-			builder.AddAttribute(1, "ForceUpdate", EventCallback.Factory.Create(this, new Func<Task>(ForceUpdateAction)));
+			builder.AddAttribute(1, "ForceUpdate", EventCallback.Factory.Create(this, ForceUpdateAction));
 			builder.AddAttribute(2, "BindingValue", value);
 			builder.AddAttribute(3, "BindingValueChanged", EventCallback.Factory.Create<string>(this, setValue));
 			builder.CloseComponent();
@@ -349,7 +349,7 @@ namespace BlazorApp1.Components
 				builder.OpenComponent<DebtViewer>(2);
 				builder.AddAttribute(3, "debt", debt);
 				builder.AddAttribute(4, "DebtDirection", direction);
-				builder.AddAttribute(5, "DebtHasBeenDeleted", EventCallback.Factory.Create(this, new Action(StateHasChanged)));
+				builder.AddAttribute(5, "DebtHasBeenDeleted", EventCallback.Factory.Create(this, StateHasChanged));
 				builder.CloseComponent();
 				builder.CloseElement();
 			}

@@ -85,8 +85,8 @@ namespace BlazorApp1.Components
             builder.CloseElement();
 
             builder.OpenComponent<CharacterSelectionView>(31);
-            builder.AddAttribute(32, "CurrentStatus", (object)SelectionVisibility);
-            builder.AddAttribute(33, "SelectedCharacter", (object)SelectedCharacter);
+            builder.AddAttribute(32, "CurrentStatus", SelectionVisibility);
+            builder.AddAttribute(33, "SelectedCharacter", SelectedCharacter);
             builder.AddAttribute(34, "CharacterSelected", EventCallback.Factory.Create<Character>(this, SelectionFinished));
             builder.CloseComponent();
         }

@@ -68,7 +68,7 @@ namespace BlazorApp1.Components
 			if (Faction!=null)
 			{
 				__builder.OpenComponent<EditForm>(0);
-				__builder.AddAttribute( 1, "Model", (object)Faction);
+				__builder.AddAttribute( 1, "Model", Faction);
 				__builder.AddAttribute( 2, "ChildContent", (RenderFragment<EditContext>)((context) => (__builder2) => {
 					__builder2.OpenElement(3, "div");
 					__builder2.AddAttribute(4, "class", "d-flex");
@@ -80,8 +80,8 @@ namespace BlazorApp1.Components
 					__builder2.AddAttribute(10, "class", "MainTittle");
 					__builder2.AddAttribute(11, "b-075fml2wmh");
 					__builder2.OpenComponent<EditableLabel>(12);
-					__builder2.AddAttribute(13, "ForceUpdate", (Microsoft.AspNetCore.Components.EventCallback)Microsoft.AspNetCore.Components.EventCallback.Factory.Create(this, ForceUpdateAction));
-					__builder2.AddAttribute(14, "BindingValue", (System.String)(Faction.Name));
+					__builder2.AddAttribute(13, "ForceUpdate", Microsoft.AspNetCore.Components.EventCallback.Factory.Create(this, ForceUpdateAction));
+					__builder2.AddAttribute(14, "BindingValue", Faction.Name);
 					__builder2.AddAttribute(15, "BindingValueChanged", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.String>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => Faction.Name = __value, Faction.Name)));
 					__builder2.CloseComponent();
 					__builder2.AddMarkupContent(16, "\r\n\t\t\t\t\t");
@@ -94,8 +94,8 @@ namespace BlazorApp1.Components
 					__builder2.AddAttribute(23, "style", "opacity:0.6;");
 					__builder2.AddAttribute(24, "b-075fml2wmh");
 					__builder2.OpenComponent<EditableLabel>(25);
-					__builder2.AddAttribute(26, "ForceUpdate", (Microsoft.AspNetCore.Components.EventCallback)Microsoft.AspNetCore.Components.EventCallback.Factory.Create(this, ForceUpdateAction));
-					__builder2.AddAttribute(27, "BindingValue", (System.String)(Faction.Kind));
+					__builder2.AddAttribute(26, "ForceUpdate", Microsoft.AspNetCore.Components.EventCallback.Factory.Create(this, ForceUpdateAction));
+					__builder2.AddAttribute(27, "BindingValue", Faction.Kind);
 					__builder2.AddAttribute(28, "BindingValueChanged", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.String>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => Faction.Kind = __value, Faction.Kind)));
 					__builder2.CloseComponent();
 					__builder2.AddMarkupContent(29, "\r\n\t\t\t\t\t\t\t(");
@@ -141,8 +141,8 @@ namespace BlazorApp1.Components
 					__builder2.AddAttribute(53, "class", "SubTitle");
 					__builder2.AddAttribute(54, "b-075fml2wmh");
 					__builder2.OpenComponent<EditableInt>(55);
-					__builder2.AddAttribute(56, "ForceUpdate", (Microsoft.AspNetCore.Components.EventCallback)Microsoft.AspNetCore.Components.EventCallback.Factory.Create(this, ForceUpdateAction));
-					__builder2.AddAttribute(57, "BindingValue", (System.Int32)(Faction.Strength));
+					__builder2.AddAttribute(56, "ForceUpdate", Microsoft.AspNetCore.Components.EventCallback.Factory.Create(this, ForceUpdateAction));
+					__builder2.AddAttribute(57, "BindingValue", Faction.Strength);
 					__builder2.AddAttribute(58, "BindingValueChanged", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.Int32>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => Faction.Strength = __value, Faction.Strength)));
 					__builder2.CloseComponent();
 					__builder2.CloseElement();
@@ -153,19 +153,19 @@ namespace BlazorApp1.Components
 					Microsoft.AspNetCore.Components.Web.WebRenderTreeBuilderExtensions.AddEventStopPropagationAttribute(__builder2, 63, "onclick", true);
 					__builder2.AddAttribute(64, "b-075fml2wmh");
 					__builder2.OpenComponent<RedCheckBox>(65);
-					__builder2.AddAttribute(66, "Style", (object)RedCheckBox.Styles.DarkTheme);
+					__builder2.AddAttribute(66, "Style", RedCheckBox.Styles.DarkTheme);
 					__builder2.AddAttribute(67, "Value", Faction.StrengthTemp > 0);
 					__builder2.AddAttribute(68, "Clicked", Microsoft.AspNetCore.Components.EventCallback.Factory.Create(this, () => UpdateStrength(1)));
 					__builder2.CloseComponent();
 					__builder2.AddMarkupContent(69, "\r\n\t\t\t\t\t\t\t");
 					__builder2.OpenComponent<RedCheckBox>(70);
-					__builder2.AddAttribute(71, "Style", (object)RedCheckBox.Styles.DarkTheme);
+					__builder2.AddAttribute(71, "Style", RedCheckBox.Styles.DarkTheme);
 					__builder2.AddAttribute(72, "Value", Faction.StrengthTemp > 1);
 					__builder2.AddAttribute(73, "Clicked", Microsoft.AspNetCore.Components.EventCallback.Factory.Create(this, () => UpdateStrength(2)));
 					__builder2.CloseComponent();
 					__builder2.AddMarkupContent(74, "\r\n\t\t\t\t\t\t\t");
 					__builder2.OpenComponent<RedCheckBox>(75);
-					__builder2.AddAttribute(76, "Style", (object)RedCheckBox.Styles.DarkTheme);
+					__builder2.AddAttribute(76, "Style", RedCheckBox.Styles.DarkTheme);
 					__builder2.AddAttribute(77, "Value", Faction.StrengthTemp > 2);
 					__builder2.AddAttribute(78, "Clicked", Microsoft.AspNetCore.Components.EventCallback.Factory.Create(this, () => UpdateStrength(3)));
 					__builder2.CloseComponent();
@@ -177,8 +177,8 @@ namespace BlazorApp1.Components
 					__builder2.AddAttribute(82, "style", "margin-top:-5px;");
 					__builder2.AddAttribute(83, "b-075fml2wmh");
 					__builder2.OpenComponent<EditableLabel>(84);
-					__builder2.AddAttribute(85, "ForceUpdate", (Microsoft.AspNetCore.Components.EventCallback)Microsoft.AspNetCore.Components.EventCallback.Factory.Create(this, ForceUpdateAction));
-					__builder2.AddAttribute(86, "BindingValue", (System.String)(Faction.StrengthExplanation));
+					__builder2.AddAttribute(85, "ForceUpdate", Microsoft.AspNetCore.Components.EventCallback.Factory.Create(this, ForceUpdateAction));
+					__builder2.AddAttribute(86, "BindingValue", Faction.StrengthExplanation);
 					__builder2.AddAttribute(87, "BindingValueChanged", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.String>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => Faction.StrengthExplanation = __value, Faction.StrengthExplanation)));
 					__builder2.CloseComponent();
 					__builder2.CloseElement();
@@ -198,8 +198,8 @@ namespace BlazorApp1.Components
 					__builder2.AddAttribute(98, "class", "SubTitle");
 					__builder2.AddAttribute(99, "b-075fml2wmh");
 					__builder2.OpenComponent<EditableInt>(100);
-					__builder2.AddAttribute(253, "ForceUpdate", (Microsoft.AspNetCore.Components.EventCallback)Microsoft.AspNetCore.Components.EventCallback.Factory.Create(this, ForceUpdateAction));
-					__builder2.AddAttribute(101, "BindingValue", (System.Int32)(Faction.Size));
+					__builder2.AddAttribute(253, "ForceUpdate", Microsoft.AspNetCore.Components.EventCallback.Factory.Create(this, ForceUpdateAction));
+					__builder2.AddAttribute(101, "BindingValue", Faction.Size);
 					__builder2.AddAttribute(254, "BindingValueChanged", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.Int32>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => Faction.Size = __value, Faction.Size)));
 					__builder2.CloseComponent();
 					__builder2.CloseElement();
@@ -210,19 +210,19 @@ namespace BlazorApp1.Components
 					Microsoft.AspNetCore.Components.Web.WebRenderTreeBuilderExtensions.AddEventStopPropagationAttribute(__builder2, 106, "onclick", true);
 					__builder2.AddAttribute(107, "b-075fml2wmh");
 					__builder2.OpenComponent<RedCheckBox>(108);
-					__builder2.AddAttribute(109, "Style", (object)RedCheckBox.Styles.DarkTheme);
+					__builder2.AddAttribute(109, "Style", RedCheckBox.Styles.DarkTheme);
 					__builder2.AddAttribute(110, "Value", Faction.SizeTemp > 0);
 					__builder2.AddAttribute(111, "Clicked", Microsoft.AspNetCore.Components.EventCallback.Factory.Create(this, () => UpdateSizeTemp(1)));
 					__builder2.CloseComponent();
 					__builder2.AddMarkupContent(112, "\r\n\t\t\t\t\t\t\t");
 					__builder2.OpenComponent<RedCheckBox>(113);
-					__builder2.AddAttribute(114, "Style", (object)RedCheckBox.Styles.DarkTheme);
+					__builder2.AddAttribute(114, "Style", RedCheckBox.Styles.DarkTheme);
 					__builder2.AddAttribute(115, "Value", Faction.SizeTemp > 1);
 					__builder2.AddAttribute(116, "Clicked", Microsoft.AspNetCore.Components.EventCallback.Factory.Create(this, () => UpdateSizeTemp(2)));
 					__builder2.CloseComponent();
 					__builder2.AddMarkupContent(117, "\r\n\t\t\t\t\t\t\t");
 					__builder2.OpenComponent<RedCheckBox>(118);
-					__builder2.AddAttribute(119, "Style", (object)RedCheckBox.Styles.DarkTheme);
+					__builder2.AddAttribute(119, "Style", RedCheckBox.Styles.DarkTheme);
 					__builder2.AddAttribute(120, "Value", Faction.SizeTemp > 2);
 					__builder2.AddAttribute(121, "Clicked", Microsoft.AspNetCore.Components.EventCallback.Factory.Create(this, () => UpdateSizeTemp(3)));
 					__builder2.CloseComponent();
@@ -234,8 +234,8 @@ namespace BlazorApp1.Components
 					__builder2.AddAttribute(125, "style", "margin-top:-5px;");
 					__builder2.AddAttribute(126, "b-075fml2wmh");
 					__builder2.OpenComponent<EditableLabel>(127);
-					__builder2.AddAttribute(128, "ForceUpdate", (Microsoft.AspNetCore.Components.EventCallback)Microsoft.AspNetCore.Components.EventCallback.Factory.Create(this, ForceUpdateAction));
-					__builder2.AddAttribute(129, "BindingValue", (System.String)(Faction.SizeExplanation));
+					__builder2.AddAttribute(128, "ForceUpdate", Microsoft.AspNetCore.Components.EventCallback.Factory.Create(this, ForceUpdateAction));
+					__builder2.AddAttribute(129, "BindingValue", Faction.SizeExplanation);
 					__builder2.AddAttribute(130, "BindingValueChanged", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.String>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => Faction.SizeExplanation = __value, Faction.SizeExplanation)));
 					__builder2.CloseComponent();
 					__builder2.CloseElement();
@@ -249,7 +249,7 @@ namespace BlazorApp1.Components
 					__builder2.AddAttribute(137, "class", "EntryBody");
 					__builder2.AddAttribute(138, "b-075fml2wmh");
 					__builder2.OpenComponent<EditableTextArea>(139);
-					__builder2.AddAttribute(140, "BindingValue", (System.String)(Faction.CurrentlyWorkingOn));
+					__builder2.AddAttribute(140, "BindingValue", Faction.CurrentlyWorkingOn);
 					__builder2.AddAttribute(141, "BindingValueChanged", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.String>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => Faction.CurrentlyWorkingOn = __value, Faction.CurrentlyWorkingOn)));
 					__builder2.CloseComponent();
 					__builder2.CloseElement();
@@ -263,7 +263,7 @@ namespace BlazorApp1.Components
 					__builder2.AddAttribute(148, "class", "EntryBody");
 					__builder2.AddAttribute(149, "b-075fml2wmh");
 					__builder2.OpenComponent<EditableTextArea>(150);
-					__builder2.AddAttribute(151, "BindingValue", (System.String)(Faction.Description));
+					__builder2.AddAttribute(151, "BindingValue", Faction.Description);
 					__builder2.AddAttribute(152, "BindingValueChanged", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.String>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => Faction.Description = __value, Faction.Description)));
 					__builder2.CloseComponent();
 					__builder2.CloseElement();
@@ -277,7 +277,7 @@ namespace BlazorApp1.Components
 					__builder2.AddAttribute(159, "class", "EntryBody");
 					__builder2.AddAttribute(160, "b-075fml2wmh");
 					__builder2.OpenComponent<EditableTextArea>(161);
-					__builder2.AddAttribute(162, "BindingValue", (System.String)(Faction.Assets));
+					__builder2.AddAttribute(162, "BindingValue", Faction.Assets);
 					__builder2.AddAttribute(163, "BindingValueChanged", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.String>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => Faction.Assets = __value, Faction.Assets)));
 					__builder2.CloseComponent();
 					__builder2.CloseElement();
@@ -298,7 +298,7 @@ namespace BlazorApp1.Components
 						__builder2.AddAttribute(174, "class", "EntryBody");
 						__builder2.AddAttribute(175, "b-075fml2wmh");
 						__builder2.OpenComponent<EditableTextArea>(176);
-						__builder2.AddAttribute(177, "BindingValue", (System.String)(Faction.MasterSeeds));
+						__builder2.AddAttribute(177, "BindingValue", Faction.MasterSeeds);
 						__builder2.AddAttribute(178, "BindingValueChanged", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.String>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => Faction.MasterSeeds = __value, Faction.MasterSeeds)));
 						__builder2.CloseComponent();
 						__builder2.CloseElement();
@@ -332,7 +332,7 @@ namespace BlazorApp1.Components
 						__builder2.OpenElement(200, "td");
 						__builder2.AddAttribute(201, "b-075fml2wmh");
 						__builder2.OpenComponent<EditableLabel>(202);
-						__builder2.AddAttribute(203, "BindingValue", (System.String)(min.Name));
+						__builder2.AddAttribute(203, "BindingValue", min.Name);
 						__builder2.AddAttribute(204, "BindingValueChanged", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.String>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => min.Name = __value, min.Name)));
 						__builder2.CloseComponent();
 						__builder2.CloseElement();
@@ -340,7 +340,7 @@ namespace BlazorApp1.Components
 						__builder2.OpenElement(206, "td");
 						__builder2.AddAttribute(207, "b-075fml2wmh");
 						__builder2.OpenComponent<EditableLabel>(208);
-						__builder2.AddAttribute(209, "BindingValue", (System.String)(min.Tick));
+						__builder2.AddAttribute(209, "BindingValue", min.Tick);
 						__builder2.AddAttribute(210, "BindingValueChanged", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.String>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => min.Tick = __value, min.Tick)));
 						__builder2.CloseComponent();
 						__builder2.CloseElement();
@@ -348,7 +348,7 @@ namespace BlazorApp1.Components
 						__builder2.OpenElement(212, "td");
 						__builder2.AddAttribute(213, "b-075fml2wmh");
 						__builder2.OpenComponent<EditableTextArea>(214);
-						__builder2.AddAttribute(215, "BindingValue", (System.String)(min.CurrentGoal));
+						__builder2.AddAttribute(215, "BindingValue", min.CurrentGoal);
 						__builder2.AddAttribute(216, "BindingValueChanged", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.String>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => min.CurrentGoal = __value, min.CurrentGoal)));
 						__builder2.CloseComponent();
 						__builder2.CloseElement();
@@ -361,7 +361,7 @@ namespace BlazorApp1.Components
 						__builder2.OpenElement(219, "td");
 						__builder2.AddAttribute(220, "b-075fml2wmh");
 						__builder2.OpenComponent<EditableLabel>(221);
-						__builder2.AddAttribute(222, "BindingValue", (System.String)(minion.Name));
+						__builder2.AddAttribute(222, "BindingValue", minion.Name);
 						__builder2.AddAttribute(223, "BindingValueChanged", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.String>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => minion.Name = __value, minion.Name)));
 						__builder2.CloseComponent();
 						__builder2.CloseElement();
@@ -369,7 +369,7 @@ namespace BlazorApp1.Components
 						__builder2.OpenElement(225, "td");
 						__builder2.AddAttribute(226, "b-075fml2wmh");
 						__builder2.OpenComponent<EditableLabel>(227);
-						__builder2.AddAttribute(228, "BindingValue", (System.String)(minion.Tick));
+						__builder2.AddAttribute(228, "BindingValue", minion.Tick);
 						__builder2.AddAttribute(229, "BindingValueChanged", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.String>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => minion.Tick = __value, minion.Tick)));
 						__builder2.CloseComponent();
 						__builder2.CloseElement();
@@ -377,7 +377,7 @@ namespace BlazorApp1.Components
 						__builder2.OpenElement(231, "td");
 						__builder2.AddAttribute(232, "b-075fml2wmh");
 						__builder2.OpenComponent<EditableTextArea>(233);
-						__builder2.AddAttribute(234, "BindingValue", (System.String)(minion.CurrentGoal));
+						__builder2.AddAttribute(234, "BindingValue", minion.CurrentGoal);
 						__builder2.AddAttribute(235, "BindingValueChanged", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.String>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => minion.CurrentGoal = __value, minion.CurrentGoal)));
 						__builder2.CloseComponent();
 						__builder2.CloseElement();
