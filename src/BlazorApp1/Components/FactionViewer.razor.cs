@@ -23,7 +23,7 @@ namespace BlazorApp1.Components
 			}
 		}
 
-		private bool ShowMasterSeeds               ;
+		private bool ShowMasterSeeds;
 		private void ToogleMasterSeeds() { ShowMasterSeeds = !ShowMasterSeeds; }
 
 		private void RemoveMinion(Minion min)
@@ -44,7 +44,7 @@ namespace BlazorApp1.Components
 			else Faction.StrengthTemp--;
 
 			if (Faction.StrengthTemp > 3) Faction.StrengthTemp = 3;
-			if (Faction.StrengthTemp      < 0) Faction.StrengthTemp = 0;
+			if (Faction.StrengthTemp < 0) Faction.StrengthTemp = 0;
 		}
 
 		private void UpdateSizeTemp(int newVal)
@@ -53,7 +53,7 @@ namespace BlazorApp1.Components
 			else Faction.SizeTemp--;
 
 			if (Faction.SizeTemp > 3) Faction.SizeTemp = 3;
-			if (Faction.SizeTemp      < 0) Faction.SizeTemp = 0;
+			if (Faction.SizeTemp < 0) Faction.SizeTemp = 0;
 		}
 
 		[Inject]
@@ -68,8 +68,8 @@ namespace BlazorApp1.Components
 			if (Faction!=null)
 			{
 				__builder.OpenComponent<EditForm>(0);
-				__builder.AddAttribute( 1, "Model", Faction);
-				__builder.AddAttribute( 2, "ChildContent", (RenderFragment<EditContext>)((context) => (__builder2) => {
+				__builder.AddAttribute(1, "Model", Faction);
+				__builder.AddAttribute(2, "ChildContent", (RenderFragment<EditContext>)((context) => (__builder2) => {
 					__builder2.OpenElement(3, "div");
 					__builder2.AddAttribute(4, "class", "d-flex");
 					__builder2.AddAttribute(5, "b-075fml2wmh");
@@ -422,8 +422,8 @@ namespace BlazorApp1.Components
 		{
 			Faction.Minions.Add(new USCharacterSupport.Minion()
 			{
-				Name     = "nombre",
-				Tick     = "tick",
+				Name = "nombre",
+				Tick = "tick",
 				CurrentGoal = "..."
 			});
 			await ForceUpdate.InvokeAsync();
